@@ -110,14 +110,14 @@ namespace NetworkStateManagement
          void seguir(object sender, PlayerIndexEventArgs e)
          {
              ScreenManager.Datos.errorcarga = false;
-            ScreenManager.AddScreen( new newsplash(), null);
+            ScreenManager.AddScreen( new splashscreen(), null);
         
          }
 
          void salir(object sender, PlayerIndexEventArgs e)
          {
              ScreenManager.Datos.errorcarga = false;
-             ScreenManager.AddScreen(new newsplash(), null);
+             ScreenManager.AddScreen(new splashscreen(), null);
 
          }
 
@@ -161,7 +161,7 @@ namespace NetworkStateManagement
              // menu is not left among the active screens.
              ScreenManager.reiniciarperfil();
              ScreenManager.RemoveScreen( this );
-            ScreenManager.AddScreen( new newsplash(), null);
+            ScreenManager.AddScreen( new splashscreen(), null);
 
          }
 

@@ -50,6 +50,7 @@ namespace NetworkStateManagement
                         {
                             // The menu is tied to the player who pressed Start.
                             ScreenManager.AddScreen(new MainMenuScreen(), PlayerIndex.One);
+                            ScreenManager.RemoveScreen(this);
                         }
                         else
                         {
@@ -65,6 +66,7 @@ namespace NetworkStateManagement
                         if (ScreenManager.Datos.partidacargada == true)
                         {
                             ScreenManager.AddScreen(new MainMenuScreen(), PlayerIndex.Two);
+                            ScreenManager.RemoveScreen(this);
                         }
                         else
                         {
@@ -80,6 +82,7 @@ namespace NetworkStateManagement
                         if (ScreenManager.Datos.partidacargada == true)
                         {
                             ScreenManager.AddScreen(new MainMenuScreen(), PlayerIndex.Three);
+                            ScreenManager.RemoveScreen(this);
                         }
                         else
                         {
@@ -95,6 +98,7 @@ namespace NetworkStateManagement
                         if (ScreenManager.Datos.partidacargada == true)
                         {
                             ScreenManager.AddScreen(new MainMenuScreen(), PlayerIndex.Four);
+                            ScreenManager.RemoveScreen(this);
                         }
                         else
                         {

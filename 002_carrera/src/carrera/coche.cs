@@ -17,7 +17,7 @@ namespace carrera
         public float rotacion;
         float velocidad;
         float rozamiento;
-        Vector3 posicionanterior;
+        public Vector3 posicionanterior;
         public Vector3[] rueda = new Vector3[4];
         public Vector3[] emisor = new Vector3[2];
         public Vector3 eje1;
@@ -390,7 +390,7 @@ namespace carrera
 
         // Alinea el coche 
 
-        public void alinearcoche(int punto, Vector3 normalsuelo)
+        public void alinearcoche(int punto, Vector3 normalsuelo, bool replay = false)
         {
 
             // Las normales son vectores siempre perpendiculares al plano, al no ser el circuito un plano el valor de la normal variará

@@ -235,12 +235,12 @@ namespace carrera
             normalsuelo = planosuelo.Normal;
             car.posicioncoche.Y = car.posicioncoche.Y + 1000;
             bolacoche = new BoundingSphere(car.posicioncoche, 400);
-            while (bolacoche.Intersects(planosuelo) == PlaneIntersectionType.Front)
+            while (bolacoche.Intersects(planosuelo) == PlaneIntersectionType.Back)
             {
                 car.posicioncoche.Y = car.posicioncoche.Y + planosuelo.Normal.Y;
                 bolacoche = new BoundingSphere(car.posicioncoche, 400);
             }
-            while (bolacoche.Intersects(planosuelo) == PlaneIntersectionType.Back)
+            while (bolacoche.Intersects(planosuelo) == PlaneIntersectionType.Front)
             {
                 car.posicioncoche.Y = car.posicioncoche.Y - planosuelo.Normal.Y;
                 bolacoche = new BoundingSphere(car.posicioncoche, 400);
