@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public enum SpriteBlendMode { None, AlphaBlend }
+    public enum SpriteBlendMode { None }
     public enum SpriteSortMode { Deferred, Immediate, BackToFront }
     public enum SaveStateMode { None, SaveState }
     public enum SpriteEffects { None }
