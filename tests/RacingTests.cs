@@ -26,7 +26,7 @@ public class RacingTests
     public void R1_LogoThenTitleOverTheBackground()
     {
         string[] p = Jugar("wait 60\nwait 140\n");
-        Assert.DoesNotContain("FS racing", p[0]);
+        Assert.Equal("60 ---\n", p[0]);
         Assert.Contains("600,150 White FS racing\n", p[1]);
     }
 

@@ -112,7 +112,8 @@ namespace NetworkStateManagement
                 if (normales[p].Y < 0)
                     normales[p] *= -1;
             }
-            Interfaz.cargar(content, puntos, angulos, normales, indices, puntos.Length, ScreenManager.tiempo, device, colision.direccion, multiplicador());
+            // Nothing names a factor per difficulty, so the countdown keeps its 90 seconds.
+            Interfaz.cargar(content, puntos, angulos, normales, indices, puntos.Length, ScreenManager.tiempo, device, colision.direccion, 1);
 
             // Trees on the tree plane, away from the road.
             arbol.cargar(content, "planos//plano5");
@@ -165,20 +166,6 @@ namespace NetworkStateManagement
             for (int i = 0; i < particulas.Length; i++)
                 ScreenManager.Game.Components.Remove(particulas[i]);
             content.Unload();
-        }
-
-        /// <summary>
-        /// Countdown factor of each difficulty: the countdown starts at 90 seconds times this.
-        /// </summary>
-        float multiplicador()
-        {
-            if (ScreenManager.coche == 1)
-                return 1.5f;
-            else if (ScreenManager.coche == 2)
-                return 1.25f;
-            else if (ScreenManager.coche == 0)
-                return 1f;
-            return 0.75f;
         }
 
         /// <summary>
@@ -342,7 +329,6 @@ namespace NetworkStateManagement
                 spriteBatch.DrawString(font, Convert.ToString(Interfaz.cuentaatras.Seconds + Interfaz.cuentaatras.Minutes * 60), new Vector2(640, 20), Color.White);
             spriteBatch.DrawString(font, Resources.totaltime + " " + formatotiempo((int)Interfaz.tiempototal.TotalMilliseconds), new Vector2(100, 20), Color.White);
             spriteBatch.DrawString(font, Resources.Besttime + " " + formatotiempo(tiemposcircuito()[ScreenManager.nivel]), new Vector2(100, 60), Color.White);
-            if (Environment.GetEnvironmentVariable("RACEDBG") != null) spriteBatch.DrawString(font, "DBG " + Coche.puntocercano + " " + Coche.posicioncoche + " v" + Coche.inercia.Length() + " r" + Coche.rotacion + " e" + estado + " p" + camara.perspectiva, new Vector2(0, 700), Color.White);
             if (estado != 0)
             {
                 if (completado)

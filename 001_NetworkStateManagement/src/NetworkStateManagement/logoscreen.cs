@@ -57,7 +57,6 @@ namespace NetworkStateManagement
 
             ScreenManager.SpriteBatch.Begin();
             ScreenManager.SpriteBatch.Draw(logo, new Vector2(640 - logo.Width / 2, 360 - logo.Height / 2), new Color(fade, fade, fade));
-            ScreenManager.SpriteBatch.DrawString(ScreenManager.Font, "Lumen Studio", new Vector2(560, 500), new Color(fade, fade, fade));
             ScreenManager.SpriteBatch.End();
         }
     }
