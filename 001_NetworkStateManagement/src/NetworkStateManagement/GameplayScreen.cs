@@ -94,7 +94,7 @@ namespace NetworkStateManagement
             // The model of the car chosen in nivel's carousel: coche 0 Hard, 1 Easy, 2 Normal, 3 Pro.
             string[] modelos = { "coche2", "coche3", "coche1", "coche4" };
             Coche.modelocoche = content.Load<Model>(modelos[ScreenManager.coche]);
-            ChangeEffectUsedByModel(Coche.modelocoche, content.Load<Effect>("CartoonEffect"));
+            nivel.ChangeEffectUsedByModel(Coche.modelocoche, content.Load<Effect>("CartoonEffect"));
 
             // Seven checkpoints spread evenly round the lap, checkpoint 0 on the start line.
             Vector3[] puntos = new Vector3[7];
@@ -386,30 +386,6 @@ namespace NetworkStateManagement
                     effect.EnableDefaultLighting();
                 }
                 mesh.Draw();
-            }
-        }
-
-        /// <summary>
-        /// As in nivel: every BasicEffect of the model becomes a clone of the cartoon effect, with
-        /// the named techniques coche.dibujar selects.
-        /// </summary>
-        static void ChangeEffectUsedByModel(Model model, Effect replacementEffect)
-        {
-            Dictionary<Effect, Effect> effectMapping = new Dictionary<Effect, Effect>();
-            foreach (ModelMesh mesh in model.Meshes)
-            {
-                foreach (BasicEffect meshEffect in mesh.Effects)
-                {
-                    if (!effectMapping.ContainsKey(meshEffect))
-                    {
-                        Effect clone = replacementEffect.Clone(replacementEffect.GraphicsDevice);
-                        clone.Parameters["Texture"].SetValue(meshEffect.Texture);
-                        clone.Parameters["TextureEnabled"].SetValue(meshEffect.TextureEnabled);
-                        effectMapping.Add(meshEffect, clone);
-                    }
-                }
-                foreach (ModelMeshPart meshPart in mesh.MeshParts)
-                    meshPart.Effect = effectMapping[meshPart.Effect];
             }
         }
     }

@@ -232,7 +232,7 @@ namespace NetworkStateManagement
         /// Every effect on the model must still be a BasicEffect or the foreach cast throws, so a
         /// model can pass through here only once.
         /// </summary>
-        static void ChangeEffectUsedByModel(Model model,
+        internal static void ChangeEffectUsedByModel(Model model,
                                             Effect replacementEffect)
         {
             Dictionary<Effect, Effect> effectMapping =
