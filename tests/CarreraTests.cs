@@ -43,12 +43,12 @@ public class CarreraTests
     [Fact]
     public void C2_PadDrivesCarZeroAndBackEndsTheProgram()
     {
-        string[] pantallas = Programa.Pantallas(Programa.Carrera("wait 120\nRightTrigger=1 300\nBack\n"));
+        string[] pantallas = Programa.Pantallas(Programa.Carrera("wait 120\nRightTrigger=1 300\nBack\nwait 5\n"));
         Assert.Equal(3, pantallas.Length);
-        string Posicion(string p) => p.Split('\n').First(l => l.StartsWith("100,100 "));
-        string Cuenta(string p) => p.Split('\n').First(l => l.StartsWith("640,20 "));
-        Assert.NotEqual(Posicion(pantallas[0]), Posicion(pantallas[1]));
-        Assert.NotEqual(Cuenta(pantallas[0]), Cuenta(pantallas[1]));
+        string Linea(string p, string donde) => p.Split('\n').First(l => l.StartsWith(donde));
+        // Car 0's position, car 1's nearest point (it drives itself) and the countdown move.
+        foreach (string donde in new[] { "100,100 ", "100,150 ", "640,20 " })
+            Assert.NotEqual(Linea(pantallas[0], donde), Linea(pantallas[1], donde));
     }
 
     [Fact]
