@@ -112,7 +112,7 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             Effect copia = new Effect(device);
             foreach (EffectParameter p in Parameters) copia.Parameters[p.Name].Valor = p.Valor;
-            foreach (EffectTechnique t in Techniques) copia.CurrentTechnique = copia.Techniques[t.Name];
+            foreach (EffectTechnique t in Techniques) _ = copia.Techniques[t.Name];
             copia.currentTechnique = currentTechnique == null ? null : copia.Techniques[currentTechnique.Name];
             return copia;
         }
