@@ -12,16 +12,17 @@ using Xunit;
 
 namespace Tests;
 
-// R13 through the built program: an accepted invite starts the race, or tells why it cannot.
+// R13 through the built program: an accepted invite tells why it cannot start the race.
 public class InviteTests
 {
     [Fact]
-    public void R13_InviteAfterSignInJoinsTheSessionAndStartsTheRace()
+    public void R13_InviteInTheTrialShowsTheTrialMessageAndAClosesIt()
     {
-        string[] p = RacingTests.Jugar("wait 200\nStart\nwait 30\ninvite\nwait 60\n");
-        Assert.Contains("Loading...", p[^2]);
-        Assert.Contains("100,20 White Total time", p[^1]);
-        Assert.Contains($"900,50 White {Environment.UserName} joined\n", p[^1]);
+        string[] p = RacingTests.Jugar(RacingTests.Menu + "invite\nwait 30\nA\nwait 30\n");
+        Assert.Contains("240,344 White Online play is not available in the trial version.\n", p[^3]);
+        Assert.Contains("100,300 Yellow Single Player\n", p[^1]);
+        Assert.DoesNotContain("Online play", p[^1]);
+        Assert.DoesNotContain("joined", string.Concat(p));
     }
 
     [Fact]
@@ -276,6 +277,44 @@ public class RacingRulesTests
         juego.Esperar(200);
         Assert.InRange(Camara().Y, 1990, 16030);
         Assert.InRange(Lejos(Camara()), 55000 * Math.Sqrt(2), 120030 * Math.Sqrt(2));
+    }
+
+    // The game as Program starts it, run frame by frame in-process.
+    sealed class JuegoCompleto : NetworkStateManagementGame
+    {
+        internal JuegoCompleto()
+        {
+            ((GraphicsDeviceManager)Services.GetService(typeof(IGraphicsDeviceService))).CreateDevice();
+            Initialize();
+            // As Run does before the first frame: components added from now on are initialized at once.
+            typeof(Game).GetField("running", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, true);
+        }
+
+        internal string Esperar(int fotogramas)
+        {
+            for (int i = 0; i < fotogramas; i++) Tick();
+            return string.Concat(SpriteBatch.Screen.Select(linea => linea + "\n"));
+        }
+    }
+
+    [Fact]
+    public void R13_InviteInTheFullGameJoinsTheSessionAndStartsTheRace()
+    {
+        Guide.SimulateTrialMode = false;
+        try
+        {
+            Guide.ShowSignIn(1, false);
+            var juego = new JuegoCompleto();
+            NetworkSession.RaiseInviteAccepted();
+            Assert.Contains("Loading...", juego.Esperar(1));
+            string carrera = juego.Esperar(60);
+            Assert.Contains("100,20 White Total time", carrera);
+            Assert.Contains($"900,50 White {Environment.UserName} joined\n", carrera);
+        }
+        finally
+        {
+            Guide.SimulateTrialMode = true;
+        }
     }
 
     [Fact]

@@ -66,7 +66,7 @@ namespace NetworkStateManagement
 
             try
             {
-                // Throws GamerPrivilegeException when no gamer is signed in.
+                // Throws GamerPrivilegeException when no gamer is signed in, or in the trial.
                 NetworkSession networkSession = NetworkSession.JoinInvited(1);
 
                 screenManager.Game.Components.Add(new NetworkSessionComponent(screenManager, networkSession));

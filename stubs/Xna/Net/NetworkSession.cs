@@ -1,4 +1,5 @@
 // Stand-in for the XNA Framework 3.1: a local network session holding the signed-in local gamers; no real networking.
+// As in the framework, a game in trial mode may not join an online session.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -37,6 +38,8 @@ namespace Microsoft.Xna.Framework.Net
         {
             if (Gamer.SignedInGamers.Count == 0)
                 throw new GamerPrivilegeException("No gamer is signed in.");
+            if (Guide.IsTrialMode)
+                throw new GamerPrivilegeException("Online play is not allowed in trial mode.");
             List<SignedInGamer> local = new List<SignedInGamer>();
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
                 if (local.Count < maxLocalGamers)
