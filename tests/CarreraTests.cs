@@ -102,6 +102,9 @@ public class CarreraTests
         var interfaz = new interfaz();
         interfaz.calculoposicion(new[] { 50, 10, 20, 30, 60, 70, 80, 90 }, new int[8]);
         Assert.Equal(5, interfaz.posicioncarrera);
+        // Rivals a lap ahead stay ahead whatever their point.
+        interfaz.calculoposicion(new[] { 50, 10, 20, 30, 60, 70, 80, 90 }, new[] { 0, 1, 1, 1, 1, 1, 1, 1 });
+        Assert.Equal(8, interfaz.posicioncarrera);
         interfaz.calculoposicion(new[] { 0, 10, 20, 30, 60, 70, 80, 90 }, new[] { 1, 0, 0, 0, 0, 0, 0, 0 });
         Assert.Equal(1, interfaz.posicioncarrera);
         interfaz.creciendo = false;

@@ -157,6 +157,10 @@ public class RacePartsTests
             }
             Assert.Equal(replay ? new[] { 1, 1, 1, 2, 2, 3, 3, 0 } : new[] { 1, 1, 1, 2, 2, 0, 0, 1 }, vistas);
         }
+        // Live play after the replay view: the first press goes back to the chase view.
+        camara.perspectiva = 3;
+        new camara().actualizarcamara(pulsado, new coche(), Vector3.Zero, -1, false);
+        Assert.Equal(0, camara.perspectiva);
         camara.perspectiva = 0;
     }
 
@@ -173,5 +177,40 @@ public class RacePartsTests
         vis.calculovisibilidad(null, new Vector3(0, 0, -500000), 300000, 0);
         Assert.Equal(new[] { false, false, false, true }, vis.visible);
         Assert.Equal(1, vis.totalvisibles);
+    }
+
+    [Fact]
+    public void GroupedPiecesAreAllFlaggedAndCountedRunAfterRun()
+    {
+        // Type 2 decides five pieces at a time, type 3 twelve (away from the track's ends).
+        foreach (int tipo in new[] { 2, 3 })
+        {
+            var vis = new visibilidad();
+            for (int k = 0; k < 30; k++) vis.crear(new Vector3(k, 0, 0), tipo, 100 + k);
+            vis.medias();
+            vis.calculovisibilidad(null, Vector3.Zero, 1000, 100);
+            Assert.All(vis.visible, Assert.True);
+            Assert.Equal(30, vis.totalvisibles);
+        }
+    }
+
+    [Fact]
+    public void TreeCleaningTestsEveryPositionAlsoTheFirstAndTheOneAfterARemoval()
+    {
+        Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
+        var quitadas = new List<Vector3> { V(50, 0, 30000), V(-50, 0, 31000), V(30000, 0, 50), V(31000, 0, -50), V(500000, 0, 505000),
+            V(505000, 0, 500000), V(40000, -20000, 40000), V(41000, -20000, 41000), V(150, 0, 50000), V(-150, 0, 51000), V(60000, 0, 150), V(61000, 0, -150) };
+        var quedan = new List<Vector3> { V(70000, 0, 70000), V(80000, 0, 80000) };
+        var entrada = quitadas.Concat(new[] { quedan[0], V(70005, 0, 70000), V(70000, 0, 70005), quedan[1] }).ToList();
+        var pista = new List<Vector3> { V(500000, 0, 500000) };
+        // FS Racing's version, then carrera's.
+        var arbol = new arboles { posicionarboles = new List<Vector3>(entrada) };
+        arbol.limpiar(pista);
+        arbol.eliminardobles();
+        Assert.Equal(quedan, arbol.posicionarboles);
+        var arbol2 = new global::carrera.arboles { posicionarboles = new List<Vector3>(entrada) };
+        arbol2.limpiar(pista);
+        arbol2.eliminardobles();
+        Assert.Equal(quedan, arbol2.posicionarboles);
     }
 }

@@ -26,11 +26,12 @@ public class InviteTests
     }
 
     [Fact]
-    public void R13_InviteBeforeSignInShowsTheNetworkError()
+    public void R13_InviteBeforeSignInShowsTheNetworkErrorAndTheTitleUnderItWaits()
     {
-        string[] p = RacingTests.Jugar("wait 200\ninvite\nwait 30\n");
-        Assert.Contains("240,344 White Online play is not available in the trial version.\n", p[^1]);
-        Assert.Contains("600,150 White FS racing\n", p[^1]);
+        string[] p = RacingTests.Jugar("wait 200\ninvite\nwait 30\nStart\nwait 30\nStart\nwait 30\nStart\nwait 30\nA\nwait 30\n");
+        // The box keeps Start from the title under it: three presses would sign in, load and open the menu.
+        Assert.Equal("600,150 White FS racing\n240,344 White Online play is not available in the trial version.\n", p[^3].Split('\n', 2)[1]);
+        Assert.Equal("600,150 White FS racing\n", p[^1].Split('\n', 2)[1]);
     }
 }
 

@@ -57,11 +57,15 @@ public class RacingTests
     [Fact]
     public void R5_CreditsAndBackToTheMenu()
     {
-        string[] p = Jugar(Menu + "DPadDown\nDPadDown\nA\nwait 5\nB\nwait 30\n");
+        string[] p = Jugar(Menu + "DPadDown\nDPadDown\nA\nwait 5\ninvite\nwait 30\nB\nwait 30\nB\nwait 30\n");
         Assert.Contains("Created by    Lumen Studio", p[10]);
         Assert.Contains("390,500 White Sweet Snarl by Noel Carver\n", p[10]);
-        Assert.DoesNotContain("Lumen Studio", p[12]);
-        Assert.Contains("100,364 Yellow Credits\n", p[12]);
+        // The B that closes a message box over the credits leaves them open.
+        Assert.Contains("Online play", p[12]);
+        Assert.Contains("Lumen Studio", p[^3]);
+        Assert.DoesNotContain("Online play", p[^3]);
+        Assert.DoesNotContain("Lumen Studio", p[^1]);
+        Assert.Contains("100,364 Yellow Credits\n", p[^1]);
     }
 
     [Fact]

@@ -150,6 +150,8 @@ namespace InstancedModelSample
                     // A strip of n vertices draws n − 2 triangles; 90 samples give 180 vertices
                     // and 178 triangles. Vertices and indices are passed straight from the arrays.
                     graphics.DrawUserIndexedPrimitives<VertexPositionColor>(PrimitiveType.TriangleStrip, pointList, 0, pointList.Length, triangleStripIndices, 0, pointList.Length - 2);
+                    // The buffer is made anew on every draw, so this one is released here.
+                    vertexBuffer.Dispose();
                 }
                 graphics.RenderState.FillMode = FillMode.Solid;
 

@@ -195,10 +195,11 @@ namespace InstancedModelSample
 
             if (tipo == 2)
                 {
-                for (int k = 0; k < cajas.Count; k++)
+                for (int k = 0; k < cajas.Count; )
                     {
                     // The distance of piece k decides the flags for that piece and the next four,
                     // so pieces are meant to be added in groups of five that lie close together.
+                    // Each group moves k past its five pieces, so the loop itself does not step.
                     if (Vector3.Distance(media[k], posicion) < distancia)
                         {
                         for (int f = 0; f < 5; f++)
@@ -266,12 +267,12 @@ namespace InstancedModelSample
                     }
                 else
                     {
-                    for (int k = 0; k < punto.Count; k++)
+                    for (int k = 0; k < punto.Count; )
                         {
                         // Position difference along the track. Within ±40, piece k and up to the
                         // next 11 are shown; within ±100, 12 pieces are hidden; otherwise 60
-                        // pieces are hidden in one step. For example, a piece at 500 with pospunto
-                        // 470 gives 30, so it is shown.
+                        // pieces are hidden in one step; each run moves k past its pieces. For
+                        // example, a piece at 500 with pospunto 470 gives 30, so it is shown.
                         int resta = punto[k] - pospunto;
                         if (resta<40 && resta > -40)
                             {

@@ -321,7 +321,7 @@ namespace NetworkStateManagement
                     // 0.42, and each later step is smaller as the gap shrinks.
                     if (rotacion != -5.4977875f)
                     {
-                        float c = rotacion - 5.4977875f;
+                        float c = rotacion + 5.4977875f;
                         c = c / 20;
                         rotacion -= c;
                     }

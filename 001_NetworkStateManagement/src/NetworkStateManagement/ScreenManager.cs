@@ -71,9 +71,10 @@ public class ScreenManager : DrawableGameComponent
 
     private Cue musica;
     /// <summary>
-    /// Index 0 to 4 of the current track, in the order quantum, endless, start, sweet, boling.
+    /// Index 0 to 4 of the current track, in the order quantum, endless, start, sweet, boling;
+    /// it starts at boling, the track LoadContent plays first.
     /// </summary>
-    private int cancionactual = 0;
+    private int cancionactual = 4;
     private bool posicion = false;
     private Random aleatorio;
 

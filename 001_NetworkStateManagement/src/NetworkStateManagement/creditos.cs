@@ -28,6 +28,11 @@ namespace NetworkStateManagement
             credit = content.Load<Texture2D>("inter");
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
 
@@ -37,8 +42,8 @@ namespace NetworkStateManagement
 
             // On the first Update oldpad is still the default state, in which every button reads
             // as up, so a B already held when the screen opens closes it at once; after that,
-            // holding B fires only once.
-            if (pad.IsButtonDown(Buttons.B)&&oldpad.IsButtonUp(Buttons.B))
+            // holding B fires only once. A B that goes to a message box above does not count.
+            if (pad.IsButtonDown(Buttons.B)&&oldpad.IsButtonUp(Buttons.B) && !otherScreenHasFocus)
             {
                 this.ScreenManager.RemoveScreen(this);
             }

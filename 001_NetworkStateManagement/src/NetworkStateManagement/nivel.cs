@@ -225,6 +225,11 @@ namespace NetworkStateManagement
 
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
         /// <summary>
         /// Replaces every BasicEffect on a model with a clone of replacementEffect that carries
         /// over the texture and its enabled flag. Each BasicEffect maps to exactly one clone
@@ -1361,13 +1366,13 @@ namespace NetworkStateManagement
            // yields no technique to run.
            postprocessEffect.CurrentTechnique = postprocessEffect.Techniques[technique];
 
-           // Deferred mode with no blending: the scene texture replaces what is on the back
-           // buffer, and the sprite is only submitted when End runs.
+           // Immediate mode with no blending: the sprite batch sets its own states at Begin and
+           // draws each sprite at once, and the scene texture replaces what is on the back buffer.
            ScreenManager.SpriteBatch.Begin(SpriteBlendMode.None,
-                                      SpriteSortMode.Deferred,
+                                      SpriteSortMode.Immediate,
                                       SaveStateMode.None);
 
-           // The effect and its first pass are begun before SpriteBatch.End, so the sprite is
+           // The effect and its first pass are begun after SpriteBatch.Begin, so the sprite is
            // drawn with the post-process shader instead of the default sprite shader.
            postprocessEffect.Begin();
            postprocessEffect.CurrentTechnique.Passes[0].Begin();

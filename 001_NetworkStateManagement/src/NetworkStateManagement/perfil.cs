@@ -221,13 +221,13 @@ namespace NetworkStateManagement
                         data.flechas = flecha;
 
                         // Open a storage container.
-                        StorageContainer container = device.OpenContainer("FSRacing");
+                        using StorageContainer container = device.OpenContainer("FSRacing");
 
                         // Get the path of the save game.
                         string filename = Path.Combine(container.Path, "savegame.sav");
                         
                         // Open the file, creating it if necessary.
-                        FileStream stream = File.Open(filename, FileMode.Create);
+                        using FileStream stream = File.Open(filename, FileMode.Create);
                         
                         // Convert the object to XML data and put it in the stream.
                         XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
@@ -259,7 +259,7 @@ namespace NetworkStateManagement
                 if (device != null)
                 {
                     // Open a storage container.
-                    StorageContainer container = device.OpenContainer("FSRacing");
+                    using StorageContainer container = device.OpenContainer("FSRacing");
                     // Get the path of the save game.
                     string filename = Path.Combine(container.Path, "savegame.sav");
                     
@@ -271,7 +271,7 @@ namespace NetworkStateManagement
                     }
                     
                     // Open the file.
-                    FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+                    using FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
                     
                     // Read the data from the file.
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));

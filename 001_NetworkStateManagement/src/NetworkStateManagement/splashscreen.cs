@@ -40,8 +40,9 @@ namespace NetworkStateManagement
                 if(i==0)
                 {
                     pad[i] = GamePad.GetState(PlayerIndex.One);
-                    // A press counts only on the frame where Start goes from up to down.
-                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start))
+                    // A press counts only on the frame where Start goes from up to down, and not
+                    // while a screen above this one, such as a message box, has the focus.
+                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start) && !otherScreenHasFocus)
                     {
                         
                         // With no profile loaded, the press only requests one for that player; the
@@ -61,7 +62,7 @@ namespace NetworkStateManagement
                 if(i==1)
                 {
                     pad[i] = GamePad.GetState(PlayerIndex.Two);
-                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start))
+                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start) && !otherScreenHasFocus)
                     {
                         if (ScreenManager.Datos.partidacargada == true)
                         {
@@ -77,7 +78,7 @@ namespace NetworkStateManagement
                 if(i==2)
                 {
                     pad[i] = GamePad.GetState(PlayerIndex.Three);
-                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start))
+                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start) && !otherScreenHasFocus)
                     {
                         if (ScreenManager.Datos.partidacargada == true)
                         {
@@ -93,7 +94,7 @@ namespace NetworkStateManagement
                 if(i==3)
                 {
                     pad[i] = GamePad.GetState(PlayerIndex.Four);
-                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start))
+                    if (pad[i].IsButtonDown(Buttons.Start) && oldpad[i].IsButtonUp(Buttons.Start) && !otherScreenHasFocus)
                     {
                         if (ScreenManager.Datos.partidacargada == true)
                         {

@@ -52,23 +52,25 @@ namespace carrera
         /// </summary>
         public void limpiar(List<Vector3> circuito)
         {
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if ((posicionarboles[i].X < 100f) && (posicionarboles[i].X > -100f))
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
 
             }
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if ((posicionarboles[i].Z < 100f) && (posicionarboles[i].Z > -100f))
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
 
             }
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 for (int t = 0; t < circuito.Count; t++)
                 {
@@ -76,35 +78,40 @@ namespace carrera
                         new Vector2(circuito[t].X, circuito[t].Z)) < 10000f)
                     {
                         posicionarboles.RemoveAt(i);
-                        // Stops checking track points once this position is gone.
+                        i--;
+                        // Stops checking track points once this position is gone; i steps back so
+                        // the position that moves into its slot is checked next.
                         break;
                     }
                 }
             }
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if (posicionarboles[i].Y < -10000f)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
    
             }
 
             //limpiar el doble espacio que deja
 
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if ((posicionarboles[i].X < 200f) && (posicionarboles[i].X > -200f))
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
 
             }
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if ((posicionarboles[i].Z < 200f) && (posicionarboles[i].Z > -200f))
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
 
             }
@@ -124,6 +131,7 @@ namespace carrera
                     if (Vector3.Distance(posicionarboles[i],posicionarboles[t]) < 10f)
                     {
                         posicionarboles.RemoveAt(t);   
+                        t--;
                     }
                 }
             }          

@@ -95,7 +95,8 @@ namespace carrera
                 rotacioncamara = buffercamara;
             }
             // Comparing with oldpad makes one press advance one step, so holding the button does
-            // not cycle. Replay allows views 0 to 3, live play only 0 to 2.
+            // not cycle. Replay allows views 0 to 3, live play only 0 to 2, so a live press from
+            // the replay view goes back to 0.
             if (pad.IsButtonDown(Buttons.RightShoulder) && oldpad.IsButtonUp(Buttons.RightShoulder))
             {
                 perspectiva++;
@@ -108,7 +109,7 @@ namespace carrera
                 }
                 else
                 {
-                    if (perspectiva == 3)
+                    if (perspectiva >= 3)
                     {
                         perspectiva = 0;
                     }

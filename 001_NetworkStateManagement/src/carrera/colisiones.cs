@@ -314,18 +314,17 @@ namespace carrera
                     }
                     else
                     {
-                        // Going backwards wraps to the last index. The containedPolys count is
-                        // used for both lists, so both lists must have the same length.
+                        // Going backwards wraps to the last index of each list.
                         if (punto1 - 1 == -1)
                         {
-                            car.inteligencia(punto1pos, punto1Bpos, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys.Count - 1].verts);
+                            car.inteligencia(punto1pos, punto1Bpos, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys2.Count - 1].verts);
                         }
                         else
                         {
                             if (puntoB1 - 1 == -1)
                             {
 
-                                car.inteligencia(punto1pos, punto1Bpos, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys.Count - 1].verts);
+                                car.inteligencia(punto1pos, punto1Bpos, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys2.Count - 1].verts);
                             }
                             else
                             {
@@ -397,9 +396,9 @@ namespace carrera
             if (!replay)
             {
                 // From the negative side, moving by the distance along the normal lands the car on
-                // the plane. From 5 above, it ends 10 above, the check sees more than 2, and the
-                // car is moved back by 10 onto the plane. From 0.8 above, it ends 1.6 above and
-                // stays there.
+                // the plane. From the positive side it ends twice as far, the check sees more than
+                // the distance it started at, and the car is moved back onto the plane: from 5
+                // above it ends 10 above and is moved back by 10, from 0.8 above by 1.6.
                 car.posicioncoche += distanciasuelo * planosuelo.Normal;
 
                 float comprobar = planosuelo.DotCoordinate(car.posicioncoche);
@@ -409,7 +408,7 @@ namespace carrera
                 }
                 comprobar /= normalsuelo;
 
-                if (comprobar > 2)
+                if (comprobar > distanciasuelo)
                 {
                     car.posicioncoche -= distanciasuelo * 2f * planosuelo.Normal;
                 }

@@ -126,14 +126,14 @@ namespace InstancedModelSample
             {
 
                 // Index 0 is the player. Example: with seven rivals all on the player's lap and
-                // the player ahead of three of them, the result is 8 - 3 = 5. This runs only while
-                // creciendo is true.
+                // the player ahead of three of them, the result is 8 - 3 = 5. A rival on a later
+                // lap stays ahead whatever its point. This runs only while creciendo is true.
                 posicioncarrera = 8;
                 for (int i = 1; i < posiciones.Length; i++)
                 {
                     if (vueltas[i] > vueltas[0])
                     {
-                        posicioncarrera++;
+                        continue;
                     }
                     if (vueltas[0] > vueltas[i])
                     {

@@ -400,7 +400,7 @@ namespace carrera
                     {
                         numero -= colision.containedPolys.Count;
                     }
-                    if (colision.containedPolys2[numero].verts.Z > 580000 && colision.containedPolys2[numero].verts.X > -540000 && colision.containedPolys2[numero].verts.X < 540000)
+                    if (colision.containedPolys2[numero].verts.Z > 540000 && colision.containedPolys2[numero].verts.X > -540000 && colision.containedPolys2[numero].verts.X < 540000)
                     {
                         arboles.RemoveRange(borrar, 8);
                         borrar = borrar + 8;
@@ -434,13 +434,13 @@ namespace carrera
                         }
                     }
                 }
-                if (borrar >= 792)
+                if (borrar >= 800)
                 {
                     borrar -= 800;
                 }
                 if (borrar < 0)
                 {
-                    borrar += 792;
+                    borrar += 800;
                 }
             }
         }
@@ -718,7 +718,7 @@ namespace carrera
             postprocessEffect.CurrentTechnique = postprocessEffect.Techniques[techniqueName];
 
             // Draw a fullscreen sprite to apply the postprocessing effect.
-            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.None);
+            spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.None);
 
             postprocessEffect.Begin();
             postprocessEffect.CurrentTechnique.Passes[0].Begin();
@@ -786,14 +786,14 @@ namespace carrera
                     }
                     else 
                     {
-                        if (Coche[0].puntocercano - 50 > 0)
+                        if (Coche[0].puntocercano - 50 >= 0)
                         {
                             Coche[i].posicioncoche = (colision.containedPolys[Coche[0].puntocercano - 50].verts + colision.containedPolys2[Coche[0].puntocercano - 50].verts) / 2;
                             Coche[i].inercia = Vector3.Zero;
                         }
                         else
                         {
-                            Coche[i].posicioncoche = (colision.containedPolys[Coche[0].puntocercano - 51 + colision.containedPolys.Count].verts + colision.containedPolys2[Coche[0].puntocercano - 51 + colision.containedPolys.Count].verts) / 2;
+                            Coche[i].posicioncoche = (colision.containedPolys[Coche[0].puntocercano - 50 + colision.containedPolys.Count].verts + colision.containedPolys2[Coche[0].puntocercano - 50 + colision.containedPolys.Count].verts) / 2;
                             Coche[i].inercia = Vector3.Zero;
                         }
                     }

@@ -66,66 +66,72 @@ namespace carrera
         public void limpiar(List<Vector3> circuito)
         {
             //Bucle que elimina todo aquello que esté colocado fuera del mapa.
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 // Removes a position when its X lies strictly between -100 and 100.
                 if (posicionarboles[i].X < 100 && posicionarboles[i].X > -100)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
             }
 
 
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if (posicionarboles[i].Z < 100 && posicionarboles[i].Z > -100)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
             }
 
             //Bucle que elimina todo aquello que esté colocado dentro de la pista.
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 for (int j = 0; j < circuito.Count; j++)
                 {
                     // The distance is measured on the ground plane (X and Z only). A tree within
                     // 10000 units of any track point is removed, and the inner loop stops because
-                    // index i now holds a different tree.
+                    // index i now holds a different tree, which i steps back to check next.
                     if (Vector2.Distance(new Vector2(posicionarboles[i].X, posicionarboles[i].Z),
                         new Vector2(circuito[j].X, circuito[j].Z)) < 10000)
                     {
                         posicionarboles.RemoveAt(i);
+                        i--;
                         break;
                     }
                 }
             }
             //Bucle que elimina todo aquello que esté colocado por debajo de la altura.
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 // cargar always sets Y to zero, so this test removes nothing from the positions
                 // cargar creates.
                 if (posicionarboles[i].Y < -10000)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
             }
             //Bucle que elimina todo aquello que esté colocado fuera del mapa.
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 // The same test as the first pass, but with a wider band of 200 units.
                 if (posicionarboles[i].X < 200 && posicionarboles[i].X > -200)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
             }
 
 
-            for (int i = 1; i < posicionarboles.Count; i++)
+            for (int i = 0; i < posicionarboles.Count; i++)
             {
                 if (posicionarboles[i].Z < 200 && posicionarboles[i].Z > -200)
                 {
                     posicionarboles.RemoveAt(i);
+                    i--;
                 }
             }
 

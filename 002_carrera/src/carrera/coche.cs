@@ -332,17 +332,17 @@ namespace carrera
                 dircoche.Normalize();
 
                 // Se decrementa la inercia en las curvas en función de la velocidad
-                if (Vector3.Distance(dirfutura, dircoche) > (0.15))
+                if (Vector3.Distance(dirfutura, dircoche) > (0.5))
                 {
-                    inercia *= 0.995f - (0.005f * (inercia.Length() / 400));
+                    inercia *= 0.97f;
                 }
                 else if (Vector3.Distance(dirfutura, dircoche) > (0.3))
                 {
                     inercia *= 0.98f;
                 }
-                else if (Vector3.Distance(dirfutura, dircoche) > (0.5))
+                else if (Vector3.Distance(dirfutura, dircoche) > (0.15))
                 {
-                    inercia *= 0.97f;
+                    inercia *= 0.995f - (0.005f * (inercia.Length() / 400));
                 }                
                 
                 inercia += dircoche * 4;

@@ -137,7 +137,7 @@ namespace carrera
             if (numero == 0)
             {
                 posicion1 = punto1;
-                posicion2 = punto2;
+                posicion2 = puntoB1;
             }
             int punto2detras = puntoB1 - 1;
             int punto2delante = puntoB1 + 1;
@@ -187,11 +187,11 @@ namespace carrera
             {
                 if (punto1 - 1 == -1)
                 {
-                    car.inteligencia(vectorcentro, vectorcentroB, containedPolys[containedPolys.Count-1].verts, containedPolys2[containedPolys.Count - 1].verts);
+                    car.inteligencia(vectorcentro, vectorcentroB, containedPolys[containedPolys.Count-1].verts, containedPolys2[containedPolys2.Count - 1].verts);
                 }
                 else if (puntoB1 - 1 == -1)
                 {
-                    car.inteligencia(vectorcentro, vectorcentroB, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys.Count - 1].verts);
+                    car.inteligencia(vectorcentro, vectorcentroB, containedPolys[containedPolys.Count - 1].verts, containedPolys2[containedPolys2.Count - 1].verts);
                 }
                 else
                 {

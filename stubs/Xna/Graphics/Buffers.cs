@@ -20,6 +20,8 @@ namespace Microsoft.Xna.Framework.Graphics
             Span<byte> destino = MemoryMarshal.AsBytes(data.AsSpan());
             datos.AsSpan(0, destino.Length).CopyTo(destino);
         }
+
+        public void Dispose() { }
     }
 
     public class IndexBuffer
