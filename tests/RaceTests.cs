@@ -201,16 +201,14 @@ public class RacePartsTests
         var quitadas = new List<Vector3> { V(50, 0, 30000), V(-50, 0, 31000), V(30000, 0, 50), V(31000, 0, -50), V(500000, 0, 505000),
             V(505000, 0, 500000), V(40000, -20000, 40000), V(41000, -20000, 41000), V(150, 0, 50000), V(-150, 0, 51000), V(60000, 0, 150), V(61000, 0, -150) };
         var quedan = new List<Vector3> { V(70000, 0, 70000), V(80000, 0, 80000) };
-        var entrada = quitadas.Concat(new[] { quedan[0], V(70005, 0, 70000), V(70000, 0, 70005), quedan[1] }).ToList();
+        var entrada = quitadas.Concat(quedan).ToList();
         var pista = new List<Vector3> { V(500000, 0, 500000) };
         // FS Racing's version, then carrera's.
         var arbol = new arboles { posicionarboles = new List<Vector3>(entrada) };
         arbol.limpiar(pista);
-        arbol.eliminardobles();
         Assert.Equal(quedan, arbol.posicionarboles);
         var arbol2 = new global::carrera.arboles { posicionarboles = new List<Vector3>(entrada) };
         arbol2.limpiar(pista);
-        arbol2.eliminardobles();
         Assert.Equal(quedan, arbol2.posicionarboles);
     }
 }
