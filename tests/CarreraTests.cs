@@ -30,7 +30,7 @@ public class CarreraTests
     }
 
     [Fact]
-    public void C1_StartsTheRaceWithTreesAndCheckpoints()
+    public void StartsTheRaceWithTreesAndCheckpoints()
     {
         string[] pantallas = Programa.Pantallas(Programa.Carrera("wait 2\n"));
         Assert.Single(pantallas);
@@ -41,7 +41,7 @@ public class CarreraTests
     }
 
     [Fact]
-    public void C2_PadDrivesCarZeroAndBackEndsTheProgram()
+    public void PadDrivesCarZeroAndBackEndsTheProgram()
     {
         string[] pantallas = Programa.Pantallas(Programa.Carrera("wait 120\nRightTrigger=1 300\nBack\nwait 5\n"));
         Assert.Equal(3, pantallas.Length);

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests;
 
-// R11 through the built FS Racing: a recorded lap of the ring (vuelta.txt: title, menus, track 1,
+// The race through the built FS Racing: a recorded lap of the ring (vuelta.txt: title, menus, track 1,
 // Normal, the Normal car, the lap, then the direction screen) and a race that only waits.
 public class RaceTests
 {
@@ -22,7 +22,7 @@ public class RaceTests
     static string Primero(XElement partida, string lista) => partida.Element(lista).Elements().First().Value;
 
     [Fact]
-    public void R11_LapCompletesTheLevelSavesABetterTimeOnlyAndR9ShowsIt()
+    public void LapCompletesTheLevelSavesABetterTimeOnlyAndTheDirectionChoiceShowsIt()
     {
         string almacen = RacingTests.Almacen();
         string[] p = RacingTests.Jugar(Vuelta, almacen);
@@ -49,7 +49,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void R11_CountdownRunningOutIsGameOverThenTheReplayAndTheMainMenu()
+    public void CountdownRunningOutIsGameOverThenTheReplayAndTheMainMenu()
     {
         string[] p = RacingTests.Jugar(RacingTests.Menu + "A\nwait 30\nA\nwait 10\nA\nwait 30\nA\nwait 120\nwait 5200\nwait 400\nA\nwait 90\n");
         Assert.Contains("640,20 White 1\n", p[^4]);

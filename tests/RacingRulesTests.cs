@@ -12,11 +12,11 @@ using Xunit;
 
 namespace Tests;
 
-// R13 through the built program: an accepted invite tells why it cannot start the race.
+// The invite through the built program: an accepted invite tells why it cannot start the race.
 public class InviteTests
 {
     [Fact]
-    public void R13_InviteInTheTrialShowsTheTrialMessageAndAClosesIt()
+    public void InviteInTheTrialShowsTheTrialMessageAndAClosesIt()
     {
         string[] p = RacingTests.Jugar(RacingTests.Menu + "invite\nwait 30\nA\nwait 30\n");
         Assert.Contains("240,344 White Online play is not available in the trial version.\n", p[^3]);
@@ -26,7 +26,7 @@ public class InviteTests
     }
 
     [Fact]
-    public void R13_InviteBeforeSignInShowsTheNetworkErrorAndTheTitleUnderItWaits()
+    public void InviteBeforeSignInShowsTheNetworkErrorAndTheTitleUnderItWaits()
     {
         string[] p = RacingTests.Jugar("wait 200\ninvite\nwait 30\nStart\nwait 30\nStart\nwait 30\nStart\nwait 30\nA\nwait 30\n");
         // The box keeps Start from the title under it: three presses would sign in, load and open the menu.
@@ -219,7 +219,7 @@ public class RacingRulesTests
     }
 
     [Fact]
-    public void R12_MusicChainsADifferentTrackEachTimeAndTheProfileSetsTheVolumes()
+    public void MusicChainsADifferentTrackEachTimeAndTheProfileSetsTheVolumes()
     {
         var juego = new Juego();
         var pistas = new HashSet<int>();
@@ -243,7 +243,7 @@ public class RacingRulesTests
     }
 
     [Fact]
-    public void R14_BackgroundCameraOrbitsAndFliesOverheadWhileATrackIsHighlighted()
+    public void BackgroundCameraOrbitsAndFliesOverheadWhileATrackIsHighlighted()
     {
         var juego = new Juego();
         var fondo = new BackgroundScreen();
@@ -299,7 +299,7 @@ public class RacingRulesTests
     }
 
     [Fact]
-    public void R13_InviteInTheFullGameJoinsTheSessionAndStartsTheRace()
+    public void InviteInTheFullGameJoinsTheSessionAndStartsTheRace()
     {
         Guide.SimulateTrialMode = false;
         try
@@ -319,7 +319,7 @@ public class RacingRulesTests
     }
 
     [Fact]
-    public void R13_NetworkErrorScreenNamesEachKindOfFailure()
+    public void NetworkErrorScreenNamesEachKindOfFailure()
     {
         var juego = new Juego();
         var casos = new (Exception, bool, string)[]

@@ -23,7 +23,7 @@ public class RacingTests
         Programa.Pantallas(Programa.Racing(guion, almacen ?? Almacen()));
 
     [Fact]
-    public void R1_LogoThenTitleOverTheBackground()
+    public void LogoThenTitleOverTheBackground()
     {
         string[] p = Jugar("wait 60\nwait 140\n");
         Assert.Equal("60 ---\n", p[0]);
@@ -31,7 +31,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R2_R3_ThreeStartsSignInLoadTheProfileAndOpenTheMenuWithUpsell()
+    public void ThreeStartsSignInLoadTheProfileAndOpenTheMenuWithUpsell()
     {
         string almacen = Almacen();
         string[] p = Jugar(Menu + "DPadUp\nwait 5\nB\nwait 30\nStart\nwait 5\nStart\nwait 30\n", almacen);
@@ -44,7 +44,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R4_ExitAsksFirstAThenEndsTheProgram()
+    public void ExitAsksFirstAThenEndsTheProgram()
     {
         string[] p = Jugar(Menu + "DPadUp\nA\nwait 12\nB\nwait 30\nA\nwait 12\nA\nwait 30\nwait 30\n");
         const string caja = "328,328 White Are you sure you want to quit the game? | A button = OK, B button = Cancel\n";
@@ -55,7 +55,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R5_CreditsAndBackToTheMenu()
+    public void CreditsAndBackToTheMenu()
     {
         string[] p = Jugar(Menu + "DPadDown\nDPadDown\nA\nwait 5\ninvite\nwait 30\nB\nwait 30\nB\nwait 30\n");
         Assert.Contains("Created by    Lumen Studio", p[10]);
@@ -69,7 +69,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R6_R15_OptionsAreSavedAndReadBackAtTheNextStart()
+    public void OptionsAreSavedAndReadBackAtTheNextStart()
     {
         string almacen = Almacen();
         Jugar(Menu + "DPadDown\nA\nwait 30\nA\nDPadDown\nA\nA\nDPadDown\nA\nDPadDown\nA\nwait 30\n", almacen);
@@ -82,7 +82,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R7_UpsellBuysThroughTheMarketplaceAndStaysInTrial()
+    public void UpsellBuysThroughTheMarketplaceAndStaysInTrial()
     {
         string[] p = Jugar(Menu + "DPadUp\nDPadUp\nA\nwait 30\nA\nwait 5\nB\nwait 30\n");
         Assert.Contains("100,300 Yellow Buy the full game\n", p[10]);
@@ -91,7 +91,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R8_TrackWheelOpensThreeTracksInTrialAndOffersTheRest()
+    public void TrackWheelOpensThreeTracksInTrialAndOffersTheRest()
     {
         string[] p = Jugar(Menu + "A\nwait 30\nDPadDown\nDPadDown\nDPadDown\nA\nwait 20\nB\nwait 20\nA\nwait 20\nA\nwait 30\nB\nwait 30\n");
         Assert.Contains("90,360 White Track 1\n81,440 White Track 2\n54,516 White Track 3\n11,584 Red Track 4\n", p[8]);
@@ -105,7 +105,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R9_DirectionsShowTheBestTimesPerDifficulty()
+    public void DirectionsShowTheBestTimesPerDifficulty()
     {
         var tiempos = string.Concat(Enumerable.Range(0, 30).Select(i => "<int>0</int>"));
         string Lista(string nombre, int primero) => $"<{nombre}><int>{primero}</int>{tiempos.Substring(12 * 1)}</{nombre}>";
@@ -120,7 +120,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R10_CarChoiceLoadsTheRace()
+    public void CarChoiceLoadsTheRace()
     {
         string[] p = Jugar(Menu + "A\nwait 30\nA\nwait 5\nA\nwait 30\nDPadRight\nwait 5\nA\nwait 60\n");
         Assert.Contains("550,530 BlanchedAlmond Normal\n", p[12]);
@@ -130,7 +130,7 @@ public class RacingTests
     }
 
     [Fact]
-    public void R15_UnreadableSaveShowsTheErrorBoxAndReturnsToTheTitle()
+    public void UnreadableSaveShowsTheErrorBoxAndReturnsToTheTitle()
     {
         string[] p = Jugar(Menu + "A\nwait 20\nA\nwait 30\n", Almacen("garbage"));
         Assert.Contains("328,328 White Your saved game could not be read.", p[^3]);
