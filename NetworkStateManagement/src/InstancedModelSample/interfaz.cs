@@ -65,12 +65,13 @@ namespace InstancedModelSample
 
         InstancedModel[] instancedModel = new InstancedModel[1];
         /// <summary>
-        /// uno, dos, tres and cuatro give each checkpoint's position, heading, up vector and point
-        /// index. numero must be at least uno.Length, and the other arrays at least that long, or
-        /// the loop indexes past them. tiempo is the seconds added per checkpoint, and direccion2
+        /// posicionescheck, rotacionescheck, normalescheck and puntoscheck give each checkpoint's
+        /// position, heading, up vector and point index. numero must be at least
+        /// posicionescheck.Length, and the other arrays at least that long, or the loop indexes
+        /// past them. tiempo is the seconds added per checkpoint, and direccion2
         /// sets the driving direction.
         /// </summary>
-        public void cargar(ContentManager content,Vector3[] uno, float[] dos,Vector3[]tres, int[] cuatro,int numero,float tiempo,GraphicsDevice device, bool direccion2,float mult)
+        public void cargar(ContentManager content,Vector3[] posicionescheck, float[] rotacionescheck,Vector3[]normalescheck, int[] puntoscheck,int numero,float tiempo,GraphicsDevice device, bool direccion2,float mult)
         {
             direccion = direccion2;
             checkpointpasado = new bool[numero];
@@ -80,20 +81,20 @@ namespace InstancedModelSample
             puntocheckpoint = new int[numero];
             instances[0] = new List<Edificios>();
             instancedModel[0] = content.Load<InstancedModel>("edificios//check2");
-            for (int i = 0; i < uno.Length; i++)
+            for (int i = 0; i < posicionescheck.Length; i++)
             {
-                posiciones[i] = uno[i];
-                rotacion[i] = dos[i];
-                orientation[i] = Matrix.CreateRotationY(dos[i]);
+                posiciones[i] = posicionescheck[i];
+                rotacion[i] = rotacionescheck[i];
+                orientation[i] = Matrix.CreateRotationY(rotacionescheck[i]);
                 // Tilts the heading rotation to the given up vector: Up is replaced, Right is
                 // rebuilt as Forward × Up, then Forward as Up × Right. The axes end up
                 // perpendicular while the marker keeps its heading.
-                orientation[i].Up = tres[i];
+                orientation[i].Up = normalescheck[i];
                 orientation[i].Right = Vector3.Cross(orientation[i].Forward, orientation[i].Up);
                 orientation[i].Right = Vector3.Normalize(orientation[i].Right);
                 orientation[i].Forward = Vector3.Cross(orientation[i].Up, orientation[i].Right);
                 orientation[i].Forward = Vector3.Normalize(orientation[i].Forward);
-                puntocheckpoint[i] = cuatro[i];
+                puntocheckpoint[i] = puntoscheck[i];
                 // Each marker's world transform rotates first, then moves to the checkpoint
                 // position.
                 instances[0].Add(new Edificios(orientation[i] * Matrix.CreateTranslation(posiciones[i])));
@@ -135,19 +136,19 @@ namespace InstancedModelSample
             // more than 5 s.
             if (gametime.TotalGameTime.TotalSeconds - ultimotiempo2.TotalSeconds > 5 || gametime.TotalGameTime.TotalSeconds - ultimotiempo2.TotalSeconds < -5)
             {
-                int e = ultimopunto2 - puntocoche;
-                if(e<0)
+                int diferencia = ultimopunto2 - puntocoche;
+                if(diferencia<0)
                 {
-                    e *= -1;
+                    diferencia *= -1;
                 }
                 // A difference above 500 indices is stored as 0 rather than as a large jump.
-                if (e > 500)
+                if (diferencia > 500)
                 {
-                    e = 0;
+                    diferencia = 0;
                 }
                 ultimotiempo2 = gametime.TotalGameTime;
                 ultimopunto2 = puntocoche;
-                puntos.Add(e);
+                puntos.Add(diferencia);
             }
 
             if (tiempos.Count != 0)
@@ -171,55 +172,56 @@ namespace InstancedModelSample
                 // Integer division truncates the mean; for example, samples 3, 4 and 4 give 3.
                 media2 /= puntos.Count;
             }
-            int result = 500;
+            int puntosrestantes = 500;
 
 
             // Only the checkpoint after the last one passed, in the driving direction, is tested.
             // The two checks below wrap the index at both ends of the array.
-            int predecesor = ultimo;
+            int siguiente = ultimo;
             if (direccion == true)
             {
-                predecesor++;
+                siguiente++;
             }
             else
             {
-                predecesor--;
+                siguiente--;
             }
-            if (predecesor < 0)
+            if (siguiente < 0)
             {
-                predecesor += posiciones.Length;
+                siguiente += posiciones.Length;
             }
-            if (predecesor == posiciones.Length)
+            if (siguiente == posiciones.Length)
             {
-                predecesor = 0;
+                siguiente = 0;
             }
             // A checkpoint counts as passed within 3000 units; the next update then tests the one
             // after it.
-            if (Vector3.Distance(posiciones[predecesor], coche) < 3000)
+            if (Vector3.Distance(posiciones[siguiente], coche) < 3000)
             {
 
-                checkpointpasado[predecesor] = true;
+                checkpointpasado[siguiente] = true;
                 // Added time is truncated to whole seconds, so a tiempoañadido of 7.8 adds 7.
                 cuentaatras = cuentaatras + new TimeSpan(0, 0, (int)tiempoañadido);
-                ultimo = predecesor;
+                ultimo = siguiente;
             }
-            if (result < 0)
+            if (puntosrestantes < 0)
             {
-                result *= -1;
+                puntosrestantes *= -1;
             }
-            if (result > 1000)
+            if (puntosrestantes > 1000)
             {
-                result -=  total;
+                puntosrestantes -=  total;
             }
-            if (result < 0)
+            if (puntosrestantes < 0)
             {
-                result *= -1;
+                puntosrestantes *= -1;
             }
                 
-            // With result at 500 this equals 2 minus 500·media over the remaining milliseconds.
+            // With puntosrestantes at 500 this equals 2 minus 500·media over the remaining
+            // milliseconds.
             // For example, 60000 ms left and media 100 give 1 + (60000 − 50000)/60000 ≈ 1.17. A
             // value above 1 means more time remains than 500 more point changes would take.
-            factorllegada = 1 + ((float)cuentaatras.TotalMilliseconds - result * media) / (float)cuentaatras.TotalMilliseconds;
+            factorllegada = 1 + ((float)cuentaatras.TotalMilliseconds - puntosrestantes * media) / (float)cuentaatras.TotalMilliseconds;
         }
         public void dibujarnormal(Matrix vista, Matrix proyeccion)
         {

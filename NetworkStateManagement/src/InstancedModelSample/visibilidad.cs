@@ -71,26 +71,26 @@ namespace InstancedModelSample
         public int numero = 0;
         #endregion
 
-        public void crear(Vector3 posicion,int tamano,int posicionpunto)//0 normal, 1 superprimera, 2 circuito, 3 splines
+        public void crear(Vector3 posicion,int tipopieza,int posicionpunto)//0 normal, 1 superprimera, 2 circuito, 3 splines
             {
-            if (tamano == 0)
+            if (tipopieza == 0)
                 {
                 tipo = 0;
                 // The box reaches 1000 units out on X and Z and 10000 units up from the piece's
                 // position.
                 cajas.Add(new BoundingBox(posicion - new Vector3(1000, 0, 1000), posicion + new Vector3(1000, 10000, 1000)));
                 }
-            else if (tamano == 1)
+            else if (tipopieza == 1)
                 {
                 tipo = 1;
                 cajas.Add(new BoundingBox(posicion - new Vector3(15000, 0, 15000), posicion + new Vector3(15000, 200000, 15000)));
                 }
-            else if (tamano == 2)
+            else if (tipopieza == 2)
                 {
                 tipo = 2;
                 cajas.Add(new BoundingBox(posicion - new Vector3(1000, 0, 1000), posicion + new Vector3(1000, 10000, 1000)));
                 }
-            else if (tamano == 3)
+            else if (tipopieza == 3)
                 {
                 tipo = 3;
                 cajas.Add(new BoundingBox(posicion - new Vector3(1000, 0, 1000), posicion + new Vector3(1000, 10000, 1000)));

@@ -132,7 +132,7 @@ namespace NetworkStateManagement
 
             // Maps each slot to its asset number, so slot i loads circuitofut i; changing an entry
             // changes which model a track index shows.
-            int[] c = new int[14]{0,1,2,3,4,5,6,7,8,9,10,11,12,13};
+            int[] numerocircuito = new int[14]{0,1,2,3,4,5,6,7,8,9,10,11,12,13};
             // Lays out 400 buildings 53500 apart in X and 53800 apart in Z. X runs from 520000
             // down to -496500 and Z from 520000 down to -502200, which the 0.1 scale in Draw turns
             // into about 52000 to -49650 and 52000 to -50220.
@@ -156,7 +156,7 @@ namespace NetworkStateManagement
             }
             for (int i = 0; i < circuitos.Length; i++)
             {
-                circuitos[i] = content.Load<Model>("circuito//circuitofut" + Convert.ToString(c[i]));
+                circuitos[i] = content.Load<Model>("circuito//circuitofut" + Convert.ToString(numerocircuito[i]));
                 // Each channel is a whole number 0 to 99 divided by 100, giving 0.00 to 0.99; for
                 // example 37 becomes 0.37.
                 float col1 = random.Next(0,100);

@@ -162,7 +162,7 @@ namespace NetworkStateManagement
             coches[2] = content.Load<Model>("coche3");
             coches[3] = content.Load<Model>("coche4");
             // The pedestal is not passed through ChangeEffectUsedByModel, so it keeps its
-            // BasicEffect, which dibujarcoches relies on when it casts each effect to BasicEffect.
+            // BasicEffect, which dibujarpedestal relies on when it casts each effect to BasicEffect.
             pedestal = content.Load<Model>("pedestal");
 
 
@@ -1143,7 +1143,7 @@ namespace NetworkStateManagement
                 // One pedestal per slot, placed and spun with the same rules as the car in that
                 // slot.
                 for (int i = 0; i < coches.Length; i++)
-                    dibujarcoches(pedestal,i);
+                    dibujarpedestal(pedestal,i);
                 
                 // Unbinding the scene target returns drawing to the back buffer and makes the
                 // scene texture available to ApplyPostprocess.
@@ -1176,7 +1176,7 @@ namespace NetworkStateManagement
       /// pedestal under every car, so it repeats the slot position, camera and spin rule of
       /// dibujar; changing one without the other separates pedestals from cars.
       /// </summary>
-      public void dibujarcoches(Model modelo,int i)
+      public void dibujarpedestal(Model modelo,int i)
         {
       
       
@@ -1245,7 +1245,7 @@ namespace NetworkStateManagement
        public void dibujar(GraphicsDevice graphics, string effectTechniqueName,int i)
         {
 
-            // Same slot placement as in dibujarcoches: front slot at (1500, 0, 1500), the others a
+            // Same slot placement as in dibujarpedestal: front slot at (1500, 0, 1500), the others a
             // quarter turn apart.
             Vector3 position= Vector3.Transform(new Vector3(1500,0,1500), Matrix.CreateFromAxisAngle(Vector3.Up, (i-cocheelegido) * (MathHelper.Pi / 2)));
 

@@ -389,9 +389,9 @@ namespace carrera
                 distanciasuelo *= -1;
             }
 
-            float normalsuelo = planosuelo.Normal.X * planosuelo.Normal.X + planosuelo.Normal.Y * planosuelo.Normal.Y + planosuelo.Normal.Z * planosuelo.Normal.Z;
-            normalsuelo = (float)Math.Sqrt(normalsuelo);
-            distanciasuelo /= normalsuelo;
+            float longitudnormal = planosuelo.Normal.X * planosuelo.Normal.X + planosuelo.Normal.Y * planosuelo.Normal.Y + planosuelo.Normal.Z * planosuelo.Normal.Z;
+            longitudnormal = (float)Math.Sqrt(longitudnormal);
+            distanciasuelo /= longitudnormal;
 
             if (!replay)
             {
@@ -406,7 +406,7 @@ namespace carrera
                 {
                     comprobar *= -1;
                 }
-                comprobar /= normalsuelo;
+                comprobar /= longitudnormal;
 
                 if (comprobar > distanciasuelo)
                 {

@@ -42,8 +42,7 @@ namespace InstancedModelSample
         public int puntoinicial = 1;
         public bool creciendo = true;
         /// <summary>
-        /// A set flag is never cleared in the code shown, so each checkpoint extends the countdown
-        /// at most once.
+        /// A set flag is never cleared, so each checkpoint extends the countdown at most once.
         /// </summary>
         bool[] checkpointpasado = new bool[7];
 
@@ -52,16 +51,16 @@ namespace InstancedModelSample
 
 
         /// <summary>
-        /// Copies uno[i] and dos[i] for each index, so dos must be at least as long as uno, and uno
-        /// at most 7 long.
+        /// Copies posicionescheck[i] and rotacionescheck[i] for each index, so rotacionescheck must
+        /// be at least as long as posicionescheck, and posicionescheck at most 7 long.
         /// </summary>
-        public void cargar(ContentManager content, Vector3[] uno, float[] dos)
+        public void cargar(ContentManager content, Vector3[] posicionescheck, float[] rotacionescheck)
         {
             check = content.Load<Model>("check");
-            for (int i = 0; i < uno.Length; i++)
+            for (int i = 0; i < posicionescheck.Length; i++)
             {
-                posiciones[i] = uno[i];
-                rotacion[i] = dos[i];
+                posiciones[i] = posicionescheck[i];
+                rotacion[i] = rotacionescheck[i];
             }
         }
         
@@ -78,7 +77,7 @@ namespace InstancedModelSample
                     if (cocheplano.Intersects(planoinicio) == PlaneIntersectionType.Intersecting)
                     {
                         // The first crossing starts the timer and the next one stops it; tiempo is
-                        // not reset in the code shown, so time keeps adding up across laps.
+                        // never reset, so time keeps adding up across laps.
                         if (contando == false)
                         {
                             contando = true;

@@ -35,14 +35,14 @@ namespace Particle3DSample
             {
                 Vector3 velocity = (newPosition - previousPosition) / dt;
 
-                float particlesToSpawn = timeLeftOver + dt;
+                float timeLeft = timeLeftOver + dt;
 
 
                 // Example: 0.1 s spacing, 0.03 s left over, dt 0.25 gives a budget of 0.28, so
                 // particles spawn at mu 0.28 and 0.68, and 0.08 s is carried into the next frame.
-                for (float t = -timeLeftOver; particlesToSpawn > timeBetweenParticles; t += timeBetweenParticles)
+                for (float t = -timeLeftOver; timeLeft > timeBetweenParticles; t += timeBetweenParticles)
                 {
-                    particlesToSpawn -= timeBetweenParticles;
+                    timeLeft -= timeBetweenParticles;
 
                     float mu = ((t + timeBetweenParticles) / dt);
 
@@ -56,7 +56,7 @@ namespace Particle3DSample
                 }
 
 
-                timeLeftOver = particlesToSpawn;
+                timeLeftOver = timeLeft;
             }
 
             // This is stored even when dt is zero, so the next frame's interpolation starts from

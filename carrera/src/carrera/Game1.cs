@@ -294,42 +294,42 @@ namespace carrera
                 instances[4][i].Update();
             }
             Interfaz.actualizar(gameTime, Coche[0].posicioncoche);
-            int i4, j, k;
+            int n, j, k;
             for ( j = 0; j < Coche.Length; j++)
             {
                 Coche[j].actualizar2(pad, gameTime);
             }
-            for ( i4 = 0; i4 < Coche.Length; i4++)
+            for ( n = 0; n < Coche.Length; n++)
             {
-                colision.detectarcolision(Coche[i4].posicioncoche, Coche[i4], i4);
-                if(Coche[i4].posicioncoche.Y < colision.altura && colision.contacto)
+                colision.detectarcolision(Coche[n].posicioncoche, Coche[n], n);
+                if(Coche[n].posicioncoche.Y < colision.altura && colision.contacto)
                 {
-                    Coche[i4].posicioncoche.Y = colision.altura;
-                    Coche[i4].inercia.Y = 0;
+                    Coche[n].posicioncoche.Y = colision.altura;
+                    Coche[n].inercia.Y = 0;
                 }
             }
-            for (i4 = 0; i4 < Coche.Length -1 ; i4++)
+            for (n = 0; n < Coche.Length -1 ; n++)
             {
-                for (  k = i4 +1; k < Coche.Length; k++)
+                for (  k = n +1; k < Coche.Length; k++)
                 {
-                    Coche[i4].colisionentrecoches(Coche[k]);
+                    Coche[n].colisionentrecoches(Coche[k]);
                 }
             }
             int[] cercanos = new int[Coche.Length];
             int[] vueltasdadas = new int[Coche.Length];
-            for ( i4 = 0; i4 < Coche.Length; i4++)
+            for ( n = 0; n < Coche.Length; n++)
             {
-                Coche[i4].calculovueltas();
-                cercanos[i4] = Coche[i4].puntocercano;
-                vueltasdadas[i4] = Coche[i4].numerovueltas;
+                Coche[n].calculovueltas();
+                cercanos[n] = Coche[n].puntocercano;
+                vueltasdadas[n] = Coche[n].numerovueltas;
             }
             Interfaz.calculoposicion(cercanos, vueltasdadas);
-            for ( i4 = 0; i4 < Coche.Length; i4++)
+            for ( n = 0; n < Coche.Length; n++)
             {
-                projectiles[2 * i4].Update(gameTime, Coche[i4].emisor[0], Coche[i4].direccionparticulas);
-                projectileTrailParticles[2 * i4].actualizar(gameTime);
-                projectiles[2 * i4 + 1].Update(gameTime, Coche[i4].emisor[1], Coche[i4].direccionparticulas);
-                projectileTrailParticles[2 * i4 + 1].actualizar(gameTime);
+                projectiles[2 * n].Update(gameTime, Coche[n].emisor[0], Coche[n].direccionparticulas);
+                projectileTrailParticles[2 * n].actualizar(gameTime);
+                projectiles[2 * n + 1].Update(gameTime, Coche[n].emisor[1], Coche[n].direccionparticulas);
+                projectileTrailParticles[2 * n + 1].actualizar(gameTime);
             }
 
             recolocar();
