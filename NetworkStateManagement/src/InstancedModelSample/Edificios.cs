@@ -103,8 +103,7 @@ namespace InstancedModelSample
             }
             else if (tipo == 2)
             {
-                float rotacionaleatoria = random.Next(0, 360);
-                rotacionrueda =MathHelper.ToRadians(rotacionaleatoria);
+                rotacionrueda =MathHelper.ToRadians(random.Next(0, 360));
 
                 transform =  Matrix.CreateScale(0.5f) * Matrix.CreateTranslation(posicion);
             }
@@ -175,7 +174,7 @@ namespace InstancedModelSample
                     // skip over it; it is reached after about 157 calls.
                     rotacionrueda = rotacionrueda + 0.01f;
                     normal=new Vector3(1,0,0);
-                    if (rotacionrueda > 3.1315928f && rotacionrueda < 3.1515927f)
+                    if (rotacionrueda > MathHelper.Pi - 0.01f && rotacionrueda < MathHelper.Pi + 0.01f)
                     {
                         rotacionrueda = MathHelper.Pi;
                         // Snapping the position back undoes the X drift from the turn, so leg 4

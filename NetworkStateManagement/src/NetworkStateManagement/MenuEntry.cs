@@ -139,7 +139,7 @@ namespace NetworkStateManagement
             Vector2 origin = new Vector2(0, font.LineSpacing / 2);
 
             spriteBatch.DrawString(font, text, position, color, 0,
-                                   origin, scale, 0, 0);
+                                   origin, scale, SpriteEffects.None, 0);
             
         }
 

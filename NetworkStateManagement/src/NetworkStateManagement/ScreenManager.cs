@@ -364,8 +364,7 @@ public class ScreenManager : DrawableGameComponent
         // Next(1, 5) gives 1 to 4, and the sum is at most 8, so one subtraction of 5 wraps it into
         // 0 to 4; for example, index 3 plus 4 becomes 2. A step of 1 to 4 modulo 5 always lands on
         // a different index.
-        int random = aleatorio.Next(1, 5);
-        this.cancionactual += random;
+        this.cancionactual += aleatorio.Next(1, 5);
         if (this.cancionactual > 4)
         {
             this.cancionactual -= 5;
@@ -406,9 +405,7 @@ public class ScreenManager : DrawableGameComponent
 
         // Same step and wrap as gestionmusica, so a forced change also moves to a different track
         // index.
-        int random = aleatorio.Next(1, 5);
-
-        this.cancionactual += random;
+        this.cancionactual += aleatorio.Next(1, 5);
         if (this.cancionactual > 4)
         {
             this.cancionactual -= 5;

@@ -21,8 +21,8 @@ namespace NetworkStateManagement
         /// <summary>
         /// Current and previous states per pad, indexed 0 to 3 for players One to Four.
         /// </summary>
-        GamePadState[] pad = new GamePadState[4];
-        GamePadState[] oldpad = new GamePadState[4];
+        GamePadState[] pad = new GamePadState[InputState.MaxInputs];
+        GamePadState[] oldpad = new GamePadState[InputState.MaxInputs];
         public splashscreen()
         {
         }
@@ -35,7 +35,7 @@ namespace NetworkStateManagement
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             // Each pass reads one pad; the four branches differ only in the player index.
-            for(int i=0;i<4;i++)
+            for(int i=0;i<InputState.MaxInputs;i++)
             {
                 if(i==0)
                 {

@@ -79,8 +79,7 @@ namespace InstancedModelSample
             else
             {
                 //ruedas
-                float rotacion = random.Next(0, 360);
-                rotacionrueda = MathHelper.ToRadians(rotacion);
+                rotacionrueda = MathHelper.ToRadians(random.Next(0, 360));
                 // This first matrix has no spin and no recolocar offset until Update runs.
                 transform = Matrix.CreateScale(0.5f) * Matrix.CreateTranslation(posicion);
 

@@ -24,17 +24,17 @@ namespace Particle3DSample
             settings.MaxVerticalVelocity = 0;
 
             // Las particulas son de color verde/rojo/amarillo/azul dependiendo de el "kolor" del coche (por modelos)
-            if (kolorea == 2 | kolorea == 3 | kolorea == 4 | kolorea == 5) // color verde
+            if (kolorea == 2 || kolorea == 3 || kolorea == 4 || kolorea == 5) // color verde
             {
                 settings.MinColor = new Color(0, 200, 0, 255);
                 settings.MaxColor = new Color(0, 255, 0, 255);
             }
-            else if (kolorea == 6 | kolorea == 7 | kolorea == 8 | kolorea == 9) // color rojo
+            else if (kolorea == 6 || kolorea == 7 || kolorea == 8 || kolorea == 9) // color rojo
             {
                 settings.MinColor = new Color(200, 0, 0, 255);
                 settings.MaxColor = new Color(255, 0, 0, 255);
             }
-            else if (kolorea == 10 | kolorea == 11 | kolorea == 12 | kolorea == 13) // color amarillo
+            else if (kolorea == 10 || kolorea == 11 || kolorea == 12 || kolorea == 13) // color amarillo
             {
                 settings.MinColor = new Color(200, 200, 15, 255);
                 settings.MaxColor = new Color(255, 240, 15, 255);

@@ -44,7 +44,7 @@ namespace carrera
             // byte stride gives 100 vertices, each read as VertexPositionNormalTexture.
             VertexPositionNormalTexture[] meshVertices = new VertexPositionNormalTexture[
                     planoarboles.Meshes[0].VertexBuffer.SizeInBytes /
-                    ((ModelMeshPart)planoarboles.Meshes[0].MeshParts[0]).
+                    planoarboles.Meshes[0].MeshParts[0].
                     VertexStride];
             planoarboles.Meshes[0].VertexBuffer.GetData(meshVertices);
 

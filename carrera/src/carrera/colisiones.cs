@@ -251,11 +251,11 @@ namespace carrera
         private Vector3 calcularaltura(Vector3 coche)
         {
            
-            float distanciaonda1 = (float)Math.Sqrt((double)((resultado * resultado) + (Vector3.Distance(containedPolys[punto1].verts, coche) * Vector3.Distance(containedPolys[punto1].verts, coche))));
-            float distanciaonda2 = (float)Math.Sqrt((double)((resultado * resultado) + (Vector3.Distance(containedPolys[punto2].verts, coche) * Vector3.Distance(containedPolys[punto2].verts, coche))));
+            float distanciaonda1 = (float)Math.Sqrt((resultado * resultado) + (Vector3.Distance(containedPolys[punto1].verts, coche) * Vector3.Distance(containedPolys[punto1].verts, coche)));
+            float distanciaonda2 = (float)Math.Sqrt((resultado * resultado) + (Vector3.Distance(containedPolys[punto2].verts, coche) * Vector3.Distance(containedPolys[punto2].verts, coche)));
             float proporcion = distanciaonda1 / (distanciaonda1 + distanciaonda2);
-            float distanciaonda3 = (float)Math.Sqrt((double)((resultado3 * resultado3) + (Vector3.Distance(containedPolys[puntoB1].verts, coche) * Vector3.Distance(containedPolys[puntoB1].verts, coche))));
-            float distanciaonda4 = (float)Math.Sqrt((double)((resultado3 * resultado3) + (Vector3.Distance(containedPolys[puntoB2].verts, coche) * Vector3.Distance(containedPolys[puntoB2].verts, coche))));
+            float distanciaonda3 = (float)Math.Sqrt((resultado3 * resultado3) + (Vector3.Distance(containedPolys[puntoB1].verts, coche) * Vector3.Distance(containedPolys[puntoB1].verts, coche)));
+            float distanciaonda4 = (float)Math.Sqrt((resultado3 * resultado3) + (Vector3.Distance(containedPolys[puntoB2].verts, coche) * Vector3.Distance(containedPolys[puntoB2].verts, coche)));
             float proporcion2 = distanciaonda3 / (distanciaonda3 + distanciaonda4);
 
             float resultado5 = MathHelper.Lerp(containedPolys[punto2].verts.Y, containedPolys[punto1].verts.Y, proporcion);
