@@ -72,7 +72,7 @@ sealed class Juego : Game
     }
 }
 
-// Rules the jobs rest on. Sign-in, trial mode, the pad, the frame count and XNA_STORAGE_ROOT are
+// Rules the game rests on. Sign-in, trial mode, the pad, the frame count and XNA_STORAGE_ROOT are
 // shared static state: every in-process test that touches them belongs to this collection.
 [Collection("XNA static state")]
 public class RacingRulesTests

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests;
 
-// The jobs of FS Racing, played through the built program with a command script.
+// What FS Racing does, played through the built program with a command script.
 public class RacingTests
 {
     // Past the logo, Start signs player One in, loads the profile and opens the main menu.

@@ -112,7 +112,7 @@ namespace NetworkStateManagement
                 if (normales[p].Y < 0)
                     normales[p] *= -1;
             }
-            // Nothing names a factor per difficulty, so the countdown keeps its 90 seconds.
+            // A countdown factor of 1 keeps interfaz's 90 seconds.
             Interfaz.cargar(content, puntos, angulos, normales, indices, puntos.Length, ScreenManager.tiempo, device, colision.direccion, 1);
 
             // Trees on the tree plane, away from the road.
